@@ -23,6 +23,7 @@ public class AdManager : MonoBehaviour {
 			Instance = this;
 		else
 			Destroy(gameObject);
+		videoAdAsker = gameObject;
 
 		if (Advertisement.isSupported) { // If the platform is not supported, then isSupported will be false.
 			// Otherwise, it will be true and go ahead and initialize.

@@ -77,6 +77,8 @@ public class InGameUI : MonoBehaviour
         // The array is indexed by build index minus one, so scene 1 takes entry 0 (50 seconds). A
         // scene at build index 0, or one past 50, would throw here.
         timeLeft = Timer[CurrentLevel - 1];
+        GameManager.instance.ArrowForLevel = data.Levels[CurrentLevel - 1].ArrowForLevel;
+        HelpText.text = data.Levels[CurrentLevel - 1].Info;
     }
     /// <summary>
     /// The isGamePaused flag sets the time scale again every frame, so a timeScale of 0 set
@@ -191,6 +193,7 @@ public class InGameUI : MonoBehaviour
     void Active()
     {
         GameWonUi.SetActive(true);
+        PlayerPrefs.SetInt(SceneManager.GetActiveScene().name, 1);
         isGamePaused = true;
         Debug.LogError("i am Active");
         GameManager.instance.isGamePause = true;
@@ -213,6 +216,8 @@ public class InGameUI : MonoBehaviour
     }
     void PopUp()
     {
+        if (popUp.activeSelf || GameOverUi.activeSelf)
+            return;
         GameManager.instance.isGamePause = true;
         Time.timeScale = 0;
         popUp.SetActive(true);
