@@ -12,24 +12,39 @@ Engine.LoadScene("MainMenu");
 string line;
 while ((line = Console.ReadLine()) != null)
 {
-    var words = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-    var target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-    if (words.Length > 1 && words[0] != "wait" && target == null)
-        Console.WriteLine("No active object " + words[1]);
-    else if (words.Length >= 3 && words[0] == "click")
-        target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
-    else if (words.Length == 4 && words[0] == "set")
-        Set(target, words[2], words[3]);
-    else if (words.Length == 2 && words[0] == "wait")
-        for (int frames = (int)(float.Parse(words[1], CultureInfo.InvariantCulture) * 60); frames > 0; frames--)
-        {
-            Engine.Frame(1 / 60f);
-            Thread.Sleep(16);
-        }
-    else if (words.Length == 1 && words[0] == "show")
-        Show();
-    else if (words.Length > 0)
-        Console.WriteLine("Commands: click OBJECT METHOD [ARG] | set OBJECT FIELD VALUE | wait SECONDS | show");
+    switch (line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries))
+    {
+        case ["click", var name, var method, .. var arg]:
+            Find(name)?.SendMessage(method, arg.Length == 0 ? null : int.TryParse(arg[0], out int number) ? number : arg[0]);
+            break;
+        case ["set", var name, var field, var value]:
+            if (Find(name) is { } target)
+                Set(target, field, value);
+            break;
+        case ["wait", var seconds]:
+            for (int frames = (int)(float.Parse(seconds, CultureInfo.InvariantCulture) * 60); frames > 0; frames--)
+            {
+                Engine.Frame(1 / 60f);
+                Thread.Sleep(16);
+            }
+            break;
+        case ["show"]:
+            Show();
+            break;
+        case []:
+            break;
+        default:
+            Console.WriteLine("Commands: click OBJECT METHOD [ARG] | set OBJECT FIELD VALUE | wait SECONDS | show");
+            break;
+    }
+}
+
+static GameObject Find(string name)
+{
+    var found = GameObject.Find(name);
+    if (found == null)
+        Console.WriteLine("No active object " + name);
+    return found;
 }
 
 static void Set(GameObject target, string field, string value)

@@ -15,7 +15,7 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        public static void Destroy(Object obj) => Engine.Destroy(obj as GameObject ?? ((Component)obj).gameObject);
+        public static void Destroy(Object obj) => Engine.Destroy((GameObject)obj);
 
         public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).kept = true;
     }
@@ -82,8 +82,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         internal bool awoken, started;
-
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 
