@@ -13,21 +13,26 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        static int readyFrame = int.MaxValue;
+        static readonly PendingAd video = new PendingAd();
 
         /// <summary>What the viewer does with the next video; only a test sets another result.</summary>
         public static ShowResult viewerResult = ShowResult.Finished;
 
         public static bool isSupported => true;
 
-        public static void Initialize(string gameId, bool testMode) =>
-            readyFrame = string.IsNullOrEmpty(gameId) ? int.MaxValue : Math.Min(readyFrame, Time.frameCount + 1);
+        public static void Initialize(string gameId, bool testMode)
+        {
+            if (string.IsNullOrEmpty(gameId))
+                video.Drop();
+            else
+                video.Request();
+        }
 
-        public static bool IsReady() => Time.frameCount >= readyFrame;
+        public static bool IsReady() => video.Ready;
 
         public static void Show(string placementId, ShowOptions options)
         {
-            readyFrame = int.MaxValue;
+            video.Drop();
             Debug.Log("[Unity Ads] video played: " + viewerResult);
             options.resultCallback?.Invoke(viewerResult);
         }

@@ -1,6 +1,5 @@
 // Stand-in for the Chartboost SDK: no ad service here. A cached interstitial is there from the next frame on;
 // showing it prints it and uses it up.
-using System;
 using UnityEngine;
 
 namespace ChartboostSDK
@@ -9,18 +8,12 @@ namespace ChartboostSDK
 
     public static class Chartboost
     {
-        static int readyFrame = int.MaxValue;
+        static readonly PendingAd interstitial = new PendingAd();
 
-        public static void cacheInterstitial(CBLocation location) => readyFrame = Math.Min(readyFrame, Time.frameCount + 1);
+        public static void cacheInterstitial(CBLocation location) => interstitial.Request();
 
-        public static bool hasInterstitial(CBLocation location) => Time.frameCount >= readyFrame;
+        public static bool hasInterstitial(CBLocation location) => interstitial.Ready;
 
-        public static void showInterstitial(CBLocation location)
-        {
-            if (!hasInterstitial(location))
-                return;
-            readyFrame = int.MaxValue;
-            Debug.Log("[Chartboost] interstitial shown at " + location);
-        }
+        public static void showInterstitial(CBLocation location) => interstitial.Show("[Chartboost] interstitial shown at " + location);
     }
 }

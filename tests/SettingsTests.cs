@@ -24,7 +24,7 @@ public class SettingsTests : Play
         + Entry("Rate_text", "Rate us"));
 
     [Fact]
-    public void TheSettingsOfThisAppsSbrGoToPlayerPrefsWithFallbacksAndFinishLast()
+    public void TheSettingsOfThisAppsSbrGoToPlayerPrefsWithFallbacksAndDidSBRFinish()
     {
         Launch(Map("1", Settings));
 
