@@ -244,10 +244,8 @@ public class InGameUI : MonoBehaviour
     }
     public void OnCoinsClick()
     {
-        // The check adds the current unbanked score to the saved points, but only the saved points
-        // are charged, so they can go negative. For example, 80 saved and 30 earned passes the
-        // check and leaves -20.
-        if ((PlayerPrefs.GetInt("MyScore") + GameManager.instance.score) <= 100)
+        // Only the saved points are checked, as only they are charged.
+        if (PlayerPrefs.GetInt("MyScore") <= 100)
         {
             NoCoinsUi.SetActive(true);
             popUp.SetActive(false);

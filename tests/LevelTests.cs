@@ -112,25 +112,26 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void MoreThan100PointsBuyTimeAndArrowsElseNoCoinsOpens()
+    public void MoreThan100SavedPointsBuyTimeAndArrowsElseNoCoinsOpens()
     {
         var ui = Level(2);
         Game.ArrowForLevel = 0;
         Game.score = 30;
-        PlayerPrefs.SetInt("MyScore", 80);
+        PlayerPrefs.SetInt("MyScore", 130);
         Wait(0.1f);
         Click("InGameUI", "OnCoinsClick");
         Wait(1 / 60f);
         Assert.False(ui.popUp.activeSelf);
         Assert.Equal(3, Game.ArrowForLevel);
-        Assert.Equal(-20, PlayerPrefs.GetInt("MyScore"));
+        Assert.Equal(30, PlayerPrefs.GetInt("MyScore"));
         Assert.True(float.Parse(ui.timerText.text) > 60);
 
         Game.ArrowForLevel = 0;
+        PlayerPrefs.SetInt("MyScore", 80);
         Wait(0.1f);
         Click("InGameUI", "OnCoinsClick");
         Assert.True(ui.NoCoinsUi.activeSelf);
-        Assert.Equal(-20, PlayerPrefs.GetInt("MyScore"));
+        Assert.Equal(80, PlayerPrefs.GetInt("MyScore"));
         Click("InGameUI", "CloseNoCoinsPopup");
         Assert.False(ui.NoCoinsUi.activeSelf);
     }
