@@ -269,7 +269,7 @@ public void showAdsWithPref(int i){
 	public bool SeeVideoForMoreTime() {
 
 		ShowOptions options = new ShowOptions {
-			resultCallback = AdCallbackhanler
+			resultCallback = AdCallbackHandler
 		};
 		if(Advertisement.IsReady()) {
 			Debug.Log("- Advertisement.isReady is True ");
@@ -290,7 +290,7 @@ public void showAdsWithPref(int i){
 	/// Only Finished adds 50 to "MyScore". Skipped and Failed call AdPlayUnSuccessful on
 	/// videoAdAsker through SendMessage, which logs an error if no component there has that method.
 	/// </summary>
-	private void AdCallbackhanler(ShowResult result) {
+	private void AdCallbackHandler(ShowResult result) {
 		switch (result) {
 		case ShowResult.Finished:
 			Debug.Log("-- Ad Finished. Rewarding player...");

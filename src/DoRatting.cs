@@ -175,7 +175,7 @@ public class DoRatting : MonoBehaviour {
 		string ads;
 		int videoAdCounter,rateCounter,alertCounterAfterNo,SOcounter,popUpCounter;
 
-		string ffbAds;
+		string canShowFbAds;
 		
 		if(dictionary.ContainsKey("videoAdCounter")){
 			string temp = dictionary["videoAdCounter"];
@@ -263,9 +263,9 @@ public class DoRatting : MonoBehaviour {
 			
 		}
 		if(dictionary.ContainsKey("canShowFBAds")){
-			ffbAds = dictionary["canShowFBAds"];
+			canShowFbAds = dictionary["canShowFBAds"];
 		}else{
-			ffbAds= "NO";
+			canShowFbAds= "NO";
 		}
 
 		PlayerPrefs.SetInt(SharedPreferences.videoAdCounter,videoAdCounter);
@@ -277,7 +277,7 @@ public class DoRatting : MonoBehaviour {
 		PlayerPrefs.SetString(SharedPreferences.showThreeAds,showThreeAds);
 		PlayerPrefs.SetInt(SharedPreferences.AdsPopUpCounter,popUpCounter);
 		PlayerPrefs.SetString(SharedPreferences.AdsPopUpText,popUpText);
-		PlayerPrefs.SetString(SharedPreferences.canShowFbAds,ffbAds);
+		PlayerPrefs.SetString(SharedPreferences.canShowFbAds,canShowFbAds);
 		
 		// Written last, so it is set only after every other setting has been saved.
 		PlayerPrefs.SetInt(SharedPreferences.didSBRFinish,1);
@@ -294,8 +294,8 @@ public class DoRatting : MonoBehaviour {
 	/// </summary>
 	Dictionary<string,string> manipulateXMLString(string xmlFile){
 		
-		List<string> keyValueList = new List<string>();
-		List<string> dicVluesList = new List<string>();
+		List<string> keyList = new List<string>();
+		List<string> valueList = new List<string>();
 		
 		Dictionary<string,string> dictionary = new Dictionary<string, string>();
 		string  keyForDictionary = string.Empty;
@@ -307,7 +307,7 @@ public class DoRatting : MonoBehaviour {
 				
 				keyForDictionary = iterator.Replace("</key>",string.Empty);
 				keyForDictionary =keyForDictionary.Trim();
-				keyValueList.Add(keyForDictionary);
+				keyList.Add(keyForDictionary);
 			}
 			
 			if(iterator.Contains("</string>")){
@@ -320,12 +320,12 @@ public class DoRatting : MonoBehaviour {
 					if(length > 0){
 						t =	t.Substring(0, length);
 						t= t.Trim();
-						dicVluesList.Add(t);
+						valueList.Add(t);
 					}
 				}else{
 					valueForDictionary = iterator.Replace("</string>",string.Empty);
 					valueForDictionary = valueForDictionary.Trim();
-					dicVluesList.Add(valueForDictionary);
+					valueList.Add(valueForDictionary);
 				}
 				
 			}
@@ -337,19 +337,19 @@ public class DoRatting : MonoBehaviour {
 					if(length > 0){
 						t =	t.Substring(0, length);
 						t= t.Trim();
-						dicVluesList.Add(t);
+						valueList.Add(t);
 					}
 				}else{
 					valueForDictionary = iterator.Replace("</integer>",string.Empty);
 					valueForDictionary = valueForDictionary.Trim();
-					dicVluesList.Add(valueForDictionary);
+					valueList.Add(valueForDictionary);
 				}
 				
 			}
 		}
 		
-		for(int i=0;i<keyValueList.Count;i++){
-			dictionary.Add(keyValueList[i],dicVluesList[i]);
+		for(int i=0;i<keyList.Count;i++){
+			dictionary.Add(keyList[i],valueList[i]);
 		}
 		
 		return dictionary;

@@ -19,14 +19,14 @@ public class GameOver : MonoBehaviour
         c++;
         PlayerPrefs.SetInt("mCount", c);
 
-        int pMax = 3; // Rate Us Ui opens when the count is a multiple of 3
-        int pMin = 4; // Remove Ads Ui opens when the count is a multiple of 4
+        int rateUsInterval = 3; // Rate Us Ui opens when the count is a multiple of 3
+        int removeAdsInterval = 4; // Remove Ads Ui opens when the count is a multiple of 4
 
-        if ((c % pMax) == 0)
+        if ((c % rateUsInterval) == 0)
         {
             RateUsUi.SetActive(true);
         }
-        else if ((c % pMin) == 0)
+        else if ((c % removeAdsInterval) == 0)
         {
             RemoveAdsUi.SetActive(true);
 

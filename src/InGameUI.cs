@@ -35,7 +35,7 @@ public class InGameUI : MonoBehaviour
     int CurrentLevel;
     bool isGamePaused;
     public GameObject Level16Help;
-    float x = 1;
+    float labelAlpha = 1;
     private void Awake()
     {
         instance = this;
@@ -94,16 +94,16 @@ public class InGameUI : MonoBehaviour
         {
             Time.timeScale = 1;
         }
-        // The fade halves x about every 0.7 s at 60 fps; once it drops below 0.1 it is forced to 0
+        // The fade halves labelAlpha about every 0.7 s at 60 fps; once it drops below 0.1 it is forced to 0
         // so the level label fully disappears.
-        if (x < 0.1f)
+        if (labelAlpha < 0.1f)
         {
-            x = 0;
+            labelAlpha = 0;
         }
 
-        x = Mathf.Lerp(x, 0, Time.deltaTime);
-        Level.color = new Color(1, 1, 1, x);
-        LevelNO.color = new Color(1, 1, 1, x);
+        labelAlpha = Mathf.Lerp(labelAlpha, 0, Time.deltaTime);
+        Level.color = new Color(1, 1, 1, labelAlpha);
+        LevelNO.color = new Color(1, 1, 1, labelAlpha);
         LevelNO.text = SceneManager.GetActiveScene().buildIndex.ToString();
         ArrowCount.text = GameManager.instance.ArrowForLevel.ToString();
         ScoreText.text = GameManager.instance.score.ToString();
