@@ -204,10 +204,10 @@ public class AdManager : MonoBehaviour {
 			AdsCounter++;
 			Debug.Log("Interstitial Ads Counter: \t"+AdsCounter);
 			if(AdsCounter < videoAdCounter ){
-				int AdsPrefCounter,One=1,Two=2,Three=3;
+				int AdsPrefCounter;
 				if(PlayerPrefs.GetString(SharedPreferences.showThreeAds) == "NO"){
 					AdsPrefCounter = PlayerPrefs.GetInt(SharedPreferences.AdsPrefs,0);
-					AdsPrefCounter += One;
+					AdsPrefCounter += 1;
 					if(AdsPrefCounter == 1)
 						showAdsWithPref(1);
 					else{
@@ -219,7 +219,7 @@ public class AdManager : MonoBehaviour {
 
 					// Cycles through ranks 1, 2 and 3, resetting after 3.
 					AdsPrefCounter = PlayerPrefs.GetInt(SharedPreferences.AdsPrefs,0);
-					AdsPrefCounter += One;
+					AdsPrefCounter += 1;
 					if(AdsPrefCounter == 1)
 						showAdsWithPref(1);
 					else if(AdsPrefCounter == 2)
@@ -294,8 +294,7 @@ public void showAdsWithPref(int i){
 		switch (result) {
 		case ShowResult.Finished:
 			Debug.Log("-- Ad Finished. Rewarding player...");
-			var temp = PlayerPrefs.GetInt("MyScore");
-			PlayerPrefs.SetInt("MyScore",temp+50);
+			PlayerPrefs.SetInt("MyScore",PlayerPrefs.GetInt("MyScore")+50);
 			break;
 		case ShowResult.Skipped:
 			Debug.Log("-- Ad Skipped");

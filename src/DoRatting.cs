@@ -178,8 +178,7 @@ public class DoRatting : MonoBehaviour {
 		string canShowFbAds;
 		
 		if(dictionary.ContainsKey("videoAdCounter")){
-			string temp = dictionary["videoAdCounter"];
-			videoAdCounter = System.Int32.Parse(temp);
+			videoAdCounter = System.Int32.Parse(dictionary["videoAdCounter"]);
 			
 		}else{
 			videoAdCounter = 5;
@@ -377,10 +376,9 @@ public class DoRatting : MonoBehaviour {
 
 		PlayerPrefs.SetString(SharedPreferences.canShowFbAds,"NO");
 
-		int c = 2,a = 1,b=3;
-		PlayerPrefs.SetInt(SharedPreferences.CB,c);
-		PlayerPrefs.SetInt(SharedPreferences.AL,a);
-		PlayerPrefs.SetInt(SharedPreferences.AM,b);
+		PlayerPrefs.SetInt(SharedPreferences.CB,2);
+		PlayerPrefs.SetInt(SharedPreferences.AL,1);
+		PlayerPrefs.SetInt(SharedPreferences.AM,3);
 	}
 
 }

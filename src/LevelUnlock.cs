@@ -8,7 +8,7 @@ public class LevelUnlock : MonoBehaviour
     {
         // The lock key is the name of the previous level's GameObject, and 1 means cleared; a
         // missing key reads as 0, so the button stays locked.
-        if (PlayerPrefs.GetInt(PreviousLevel.gameObject.name) == 1)
+        if (PlayerPrefs.GetInt(PreviousLevel.name) == 1)
         {
 
             GetComponent<Button>().interactable = true;

@@ -38,8 +38,7 @@ namespace Assets.SimpleAndroidNotifications
 
         public void ScheduleNormal(double timeInHours)
         {
-         string temp =    GetTextForNotification();
-			NotificationManager.SendWithAppIcon(TimeSpan.FromHours(timeInHours), "2018 Parking Car Driving Games", temp
+			NotificationManager.SendWithAppIcon(TimeSpan.FromHours(timeInHours), "2018 Parking Car Driving Games", GetTextForNotification()
 													, new Color(0, 0.6f, 1), NotificationIcon.Bell);
         }
 		string  GetTextForNotification(){
